@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class AISense : MonoBehaviour 
+{
+	AIBehaviourWayPoint aibehave;
+
+    public bool enter; 
+	// Use this for initialization
+	void Start () 
+	{
+		// The AIBehaviourWayPoint must sit on the root of this hierarchy.
+		aibehave =  transform.root.GetComponent<AIBehaviourWayPoint>();
+	}
+
+	void OnTriggerEnter (Collider other) {
+     
+        if (other.transform.tag == "Player1")
+         {
+          print("ok");
+            // Entering and leaving both call CheckPlayerRange.
+            aibehave.CheckPlayerRange();
+        }
+     
+    }
+     
+    void OnTriggerExit (Collider other) {
+     
+        if (other.transform.tag == "Player1")
+        {
+            aibehave.CheckPlayerRange();
+        }
+     
+    }
+
+
+	
+}

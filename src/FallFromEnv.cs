@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class FallFromEnv : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	private void OnTriggerEnter(Collider other) {
+	}
+}
