@@ -2,14 +2,14 @@ using UnityEngine;
 
 public class AISense : MonoBehaviour 
 {
-	AIBehaviourWayPoint aibehave;
+	AIBehaviour aibehave;
 
     public bool enter; 
 	// Use this for initialization
 	void Start () 
 	{
-		// The AIBehaviourWayPoint must sit on the root of this hierarchy.
-		aibehave =  transform.root.GetComponent<AIBehaviourWayPoint>();
+		// The AIBehaviour must sit on the root of this hierarchy.
+		aibehave =  transform.root.GetComponent<AIBehaviour>();
 	}
 
 	void OnTriggerEnter (Collider other) {
