@@ -72,6 +72,7 @@ public class AIBehaviour : MonoBehaviour {
         if (other.transform.tag == "StopPoint")
          {
 		 enterr = true;
+		 stoppoints = other.gameObject;
 		 other.tag = "Untagged";
 		 if(currentHealth == 0.0f)
 		 {
@@ -85,9 +86,9 @@ public class AIBehaviour : MonoBehaviour {
 
 	     void OnTriggerExit (Collider other) {
      
-        if (other.transform.tag == "Untagged")
+        if (enterr && other.gameObject == stoppoints)
          {
-		 enterr = true;
+		 enterr = false;
 		 other.tag ="StopPoint";
 		 print("exit");
         }
@@ -97,6 +98,7 @@ public class AIBehaviour : MonoBehaviour {
 	/*-Update-*/
  
 	 void Update(){
+	  if (isDead) return;
 	  // The destination is reset every frame, whatever the state below.
 	  agent.SetDestination(stoppoints.transform.position);
 	// Order matters: StopChasing clears chasePlayer, so the chase block is skipped and the shoot
@@ -167,6 +169,7 @@ public class AIBehaviour : MonoBehaviour {
 		GameObject.FindGameObjectWithTag("Canvas").GetComponent<UIScript>().GiveCash();
 		dieint++;
 		isDead = true;
+		StopChasing();
 		anim.SetBool ("chase", false);
 		anim.SetBool ("walk", false);
 		anim.SetBool ("shoot", false);

@@ -6,6 +6,6 @@ public class DollarRotation : MonoBehaviour {
     // Update is called once per frame
     void Update () {
         // PingPong swings the z angle back and forth between 0 and 50 degrees.
-        this.transform.rotation = Quaternion.Euler(this.transform.rotation.x, this.transform.rotation.y, Mathf.PingPong(Time.time *rotSpeed, 50));
+        this.transform.rotation = Quaternion.Euler(this.transform.eulerAngles.x, this.transform.eulerAngles.y, Mathf.PingPong(Time.time *rotSpeed, 50));
     }
 }

@@ -5,6 +5,7 @@ public class HulkLogic : MonoBehaviour {
 	public RuntimeAnimatorController DieController ;
 	GameObject player ;
 	bool enemyIsAlive = true ;
+	bool soundIsPlayed = false ;
 	public int SoundEffectOnAm ;
 	// Use this for initialization
 	void Start () {
@@ -19,9 +20,10 @@ public class HulkLogic : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Runs every frame while hit points are at or below 50 and the enemy is alive.
-		if(Enemy.GetComponent<CharacterDamage>().hitPoints <= 50f && enemyIsAlive)
+		// Runs once, when hit points first fall to 50 or below while the enemy is alive.
+		if(Enemy.GetComponent<CharacterDamage>().hitPoints <= 50f && enemyIsAlive && !soundIsPlayed)
 		{
+			soundIsPlayed = true ;
 			GameObject.Find("SoundEffects").gameObject.transform.GetChild(SoundEffectOnAm).gameObject.GetComponent<AudioSource>().Play() ;
 			print(SoundEffectOnAm) ;
 		}
@@ -35,7 +37,7 @@ public class HulkLogic : MonoBehaviour {
 			enemyIsAlive = false ;
 		}
 		if( enemyIsAlive ) {
-					gameObject.transform.LookAt (player.transform.localPosition);
+					gameObject.transform.LookAt (player.transform.position);
 				}
 	}
 }

@@ -76,6 +76,9 @@ public class JobTests {
 		Assert.False(anim.GetBool("chase"));
 		Assert.True(anim.GetBool("shoot"));
 		Near(new Vector3(1, 0, 0), ai.transform.forward);
+		Collider crate = Body("Untagged");
+		ai.gameObject.SendMessage("OnTriggerExit", crate);
+		Assert.Equal("Untagged", crate.tag);
 		ai.gameObject.SendMessage("OnTriggerExit", stop.GetComponent<Collider>());
 		Assert.Equal("StopPoint", stop.tag);
 	}
@@ -99,6 +102,8 @@ public class JobTests {
 		Assert.Equal("StopPoint", stop.tag);
 		Run(1.1f);
 		Assert.Equal("Untagged", ai.tag);
+		Assert.True(ai.GetComponent<NavMeshAgent>().isStopped);
+		Assert.False(ai.GetComponent<Animator>().GetBool("chase"));
 		Run(3.8f);
 		Assert.NotNull(GameObject.Find("Enemy"));
 		Run(0.2f);
@@ -265,6 +270,7 @@ public class JobTests {
 		Assert.Equal(1, roar.plays);
 		damage.hitPoints = 0;
 		Host.Step(2);
+		Assert.Equal(1, roar.plays);
 		Assert.Equal(1, PlayerPrefs.GetInt("killedEnemy"));
 		Assert.Equal(100, PlayerPrefs.GetInt(AppConstants.Currency));
 		Assert.Same(logic.DieController, hulk.GetComponent<Animator>().runtimeAnimatorController);
@@ -363,8 +369,9 @@ public class JobTests {
 	[Fact]
 	public void DollarSwingsBetweenZeroAndFiftyDegrees () {
 		GameObject dollar = Make("Dollar");
+		dollar.transform.rotation = Quaternion.Euler(20, 90, 0);
 		dollar.AddComponent<DollarRotation>().rotSpeed = 100;
-		Vector3 at30 = Quaternion.Euler(0, 0, 30) * new Vector3(1, 0, 0);
+		Vector3 at30 = Quaternion.Euler(20, 90, 30) * new Vector3(1, 0, 0);
 		Run(0.3f);
 		Near(at30, dollar.transform.rotation * new Vector3(1, 0, 0));
 		Run(0.4f);

@@ -165,6 +165,7 @@ namespace UnityEngine {
 		public Vector3 position { get => p == null ? localPosition : p.position + p.rotation * localPosition; set => localPosition = p == null ? value : p.rotation.Inverse() * (value - p.position); }
 		public Quaternion rotation { get => p == null ? localRotation : p.rotation * localRotation; set => localRotation = p == null ? value : p.rotation.Inverse() * value; }
 		public Vector3 forward => rotation * new Vector3(0, 0, 1);
+		public Vector3 eulerAngles => rotation.Euler();
 		public Transform GetChild(int index) => children[index];
 		public void LookAt(Transform target) => LookAt(target.position);
 		public void LookAt(Vector3 point) => rotation = Quaternion.LookRotation(point - position);
@@ -193,6 +194,8 @@ namespace UnityEngine {
 
 		// Unity's order: z, then x, then y.
 		public static Quaternion Euler(float x, float y, float z) => Axis(y, 0, 1, 0) * Axis(x, 1, 0, 0) * Axis(z, 0, 0, 1);
+		internal Vector3 Euler() => new Vector3(MathF.Asin(Math.Clamp(2 * (w * x - y * z), -1, 1)) / Rad,
+			MathF.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y)) / Rad, MathF.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z)) / Rad);
 		public static Quaternion LookRotation(Vector3 d) => Euler(-MathF.Atan2(d.y, MathF.Sqrt(d.x * d.x + d.z * d.z)) / Rad, MathF.Atan2(d.x, d.z) / Rad, 0);
 
 		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) {
