@@ -5,16 +5,16 @@ public class Spawn_Grenade : MonoBehaviour {
 	void Start () {
 	
 	}
-	bool H ; 
+	bool dropped ; 
 	// Update is called once per frame
 	void Update () {
-// H latches after the first drop, so only one pickup spawns once hit points reach 5 or less.
-if(!H && gameObject.GetComponent<CharacterDamage>().hitPoints <= 5f){
-			GameObject H = Instantiate(Resources.Load<GameObject>("Pickup_Grenade")) as GameObject ;
-				H.transform.position = gameObject.transform.position ;
+// dropped latches after the first drop, so only one pickup spawns once hit points reach 5 or less.
+if(!dropped && gameObject.GetComponent<CharacterDamage>().hitPoints <= 5f){
+			GameObject pickup = Instantiate(Resources.Load<GameObject>("Pickup_Grenade")) as GameObject ;
+				pickup.transform.position = gameObject.transform.position ;
 				// Places the pickup one unit above this object.
-				H.transform.position = new Vector3 (transform.position.x , transform.position.y+1, transform.position.z) ; 
-				this.H = true;  
+				pickup.transform.position = new Vector3 (transform.position.x , transform.position.y+1, transform.position.z) ; 
+				dropped = true;  
 			}
 	}
 }
