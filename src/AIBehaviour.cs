@@ -208,7 +208,7 @@ public class AIBehaviour : MonoBehaviour {
 	/// Differs from FakeShoot only by the log line.
 	/// </summary>
 	public void Shoot(){
-		GameObject bullet = Instantiate(bulletToSpawn,shootPoint.position,shootPoint.rotation ) as GameObject;
+		GameObject bullet = Instantiate(bulletToSpawn,shootPoint.position,shootPoint.rotation );
 		 Rigidbody bulletSpawn =  bullet.AddComponent<Rigidbody>();
 		// Impulse of 1000 along shootPoint's forward axis.
 		bulletSpawn.AddForce( shootPoint.forward * 1000, ForceMode.Impulse); 
@@ -218,7 +218,7 @@ public class AIBehaviour : MonoBehaviour {
 	}
 	    
  		public void FakeShoot(){
-		GameObject bullet = Instantiate(bulletToSpawn,shootPoint.position,shootPoint.rotation ) as GameObject;
+		GameObject bullet = Instantiate(bulletToSpawn,shootPoint.position,shootPoint.rotation );
 		 Rigidbody bulletSpawn =  bullet.AddComponent<Rigidbody>();
 		bulletSpawn.AddForce( shootPoint.forward * 1000, ForceMode.Impulse); 
 		StartEmitters ();

@@ -10,7 +10,7 @@ public class Spawn_Grenade : MonoBehaviour {
 	void Update () {
 // dropped latches after the first drop, so only one pickup spawns once hit points reach 5 or less.
 if(!dropped && gameObject.GetComponent<CharacterDamage>().hitPoints <= 5f){
-			GameObject pickup = Instantiate(Resources.Load<GameObject>("Pickup_Grenade")) as GameObject ;
+			GameObject pickup = Instantiate(Resources.Load<GameObject>("Pickup_Grenade")) ;
 				pickup.transform.position = gameObject.transform.position ;
 				// Places the pickup one unit above this object.
 				pickup.transform.position = new Vector3 (transform.position.x , transform.position.y+1, transform.position.z) ; 
